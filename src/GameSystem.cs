@@ -83,7 +83,7 @@ public class GameSystem : MonoBehaviour {
 		}
 		// Tops up to 2 + difficulty live prompts, e.g. difficulty 1 with one left spawns 2, and
 		// never beyond the 10 slots.
-		for(int i = 0; i <=  1 + difficulty - entityCount; i++){
+		for(int i = entityCount; i <=  1 + difficulty; i++){
 			if(entityCount == entities.Length){
 				break;
 			}
@@ -101,7 +101,7 @@ public class GameSystem : MonoBehaviour {
 	public void SpawnParasites(){
 		// Tops up to 2 × difficulty + 1 parasites, so one appears even at difficulty 0. Capped at
 		// 20.
-		for(int i = 0; i <=  0 + 2*difficulty - parasiteCount; i++){
+		for(int i = parasiteCount; i <=  0 + 2*difficulty; i++){
 			if(parasiteCount == parasites.Length){
 				return;
 			}
