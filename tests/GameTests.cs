@@ -44,6 +44,12 @@ public class GameTests {
 		return Object.FindObjectsOfType<GUIText>().SingleOrDefault()?.text;
 	}
 	
+	static void WaitForGameOver(){
+		for(int i = 0; Score() == null && i < 30 * 60; i++){
+			Play(1);
+		}
+	}
+	
 	static GameSystem Game(){
 		return Camera.main.GetComponent<GameSystem>();
 	}
@@ -104,9 +110,7 @@ public class GameTests {
 	[Fact]
 	public void PromptShrunkToZeroEndsTheGameAndTheNextPressStartsAnew(){
 		Hold(Prompts().Single());
-		for(int i = 0; Score() == null && i < 30 * 60; i++){
-			Play(1);
-		}
+		WaitForGameOver();
 		Assert.Equal("Score: 1", Score());
 		TextMesh start = Prompts().Single();
 		Assert.Equal("PRESS Space", start.text);
@@ -155,9 +159,7 @@ public class GameTests {
 		Assert.NotEqual(1f, start.color.r);
 		Play(30);
 		Assert.Equal(1f, start.color.r);
-		for(int i = 0; Score() == null && i < 30 * 60; i++){
-			Play(1);
-		}
+		WaitForGameOver();
 		Assert.Equal("Score: 0", Score());
 		Assert.NotSame(start, Prompts().Single());
 	}
