@@ -55,6 +55,9 @@ public class GameSystem : MonoBehaviour {
 	private float coef_shake_intensity = 0.05f;
 	
 	void Awake () {
+		// The camera's rest pose: every shake centres on it and nothing else moves the camera.
+		originPosition = transform.position;
+		originRotation = transform.rotation;
 	}
 	
 	void Update () {
@@ -138,8 +141,6 @@ public class GameSystem : MonoBehaviour {
 	}
 	
 	void ShakeCam( ) {
-		originPosition = transform.position;
-		originRotation = transform.rotation;
 		shake_intensity = coef_shake_intensity;
 	}
 	
