@@ -104,7 +104,7 @@ public class GameSystem : MonoBehaviour {
 	public void SpawnParasites(){
 		// Tops up to 2 × difficulty + 1 parasites, so one appears even at difficulty 0. Capped at
 		// 20.
-		for(int i = parasiteCount; i <=  0 + 2*difficulty; i++){
+		for(int i = parasiteCount; i <=  2*difficulty; i++){
 			if(parasiteCount == parasites.Length){
 				return;
 			}
