@@ -15,10 +15,9 @@ public static class Program {
 			int frames = 1;
 			List<KeyCode> keys = new List<KeyCode>();
 			foreach(string word in line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)){
-				KeyCode key;
 				if(int.TryParse(word, out int count)){
 					frames = count;
-				}else if(System.Enum.TryParse(word, true, out key)){
+				}else if(System.Enum.TryParse(word, true, out KeyCode key)){
 					keys.Add(key);
 				}else{
 					System.Console.WriteLine("Unknown key: " + word);
